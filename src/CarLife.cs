@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CarLife : MonoBehaviour
+{
+	public float CurrentHealth = 100;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CharLife : MonoBehaviour
+{
+	public float CurrentHealth = 100;
+}
