@@ -204,7 +204,7 @@ public class GTAQuestSystem : MonoBehaviour
 
 		// Failures restart the interval too, so the next offer waits the full delay.
 		if (growProgress) {
-			_questInterval = GetQuestDeleyTime (PlayerPrefs.GetInt ("CurQuest"));
+			_questInterval = GetQuestDeleyTime (PlayerPrefs.GetInt ("CurQuest") + _indexComplitedQuest);
 			questTimeStamp = Time.time;
 		}
 		if(OnQuestCompleted!=null)
