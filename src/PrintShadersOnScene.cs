@@ -15,7 +15,7 @@ public class PrintShadersOnScene : MonoBehaviour {
 			foreach (Material m in r.sharedMaterials) {
 				// The component check stops an object with several Standard materials from getting
 				// the component twice.
-				if (m.shader.name == "Standard" && r.gameObject.GetComponent<PrintShadersOnScene>() == null) {
+				if (m != null && m.shader.name == "Standard" && r.gameObject.GetComponent<PrintShadersOnScene>() == null) {
 					r.gameObject.AddComponent<PrintShadersOnScene>();
 					print (r.gameObject.name);
 				}
@@ -25,7 +25,7 @@ public class PrintShadersOnScene : MonoBehaviour {
 
 		foreach (SkinnedMeshRenderer r in srens) {
 			foreach (Material m in r.sharedMaterials) {
-				if (m.shader.name == "Standard" && r.gameObject.GetComponent<PrintShadersOnScene>() == null) {
+				if (m != null && m.shader.name == "Standard" && r.gameObject.GetComponent<PrintShadersOnScene>() == null) {
 					r.gameObject.AddComponent<PrintShadersOnScene>();	
 					print (r.gameObject.name);
 				}
@@ -52,7 +52,11 @@ public class PrintShadersOnScene : MonoBehaviour {
 
 		foreach (SkinnedMeshRenderer r in srens) {
 			foreach (Material m in r.sharedMaterials) {
-				print(m.shader.name);
+				if(m == null || m.shader==null){
+					r.gameObject.AddComponent<PrintShadersOnScene>();	
+					print ("Find Null objects. Serach PrintShadersOnScene components");
+				}
+				else print(m.shader.name);
 			}
 		}
 	}
@@ -87,7 +91,11 @@ public class PrintShadersOnScene : MonoBehaviour {
 					materials.Add(m);
 				}
 
-				print(m.shader.name);
+				if(m == null || m.shader==null){
+					r.gameObject.AddComponent<PrintShadersOnScene>();	
+					print ("Find Null objects. Serach PrintShadersOnScene components");
+				}
+				else print(m.shader.name);
 			}
 		}
 
