@@ -11,7 +11,7 @@ public class SOLDEDEXWebView : MonoBehaviour {
 
 		int mx = (int) (Screen.width * 0.01f);		// leave a small border
 		// Scales with height: 70 px per 720 px, so a 1440 px tall screen gets 140.
-		int my = (int)((Screen.height * 70) / 720); 	// add some vertical space
+		int my = Screen.height * 70 / 720; 	// add some vertical space
 		wvo.Init (
 			// This is where javascript can post messages to the app:
 			cb: (string msg) => {
