@@ -78,15 +78,15 @@ public class BaseQuest : MonoBehaviour
 		_parentQuestList = questList;
 	}
 
-	public void Completed(bool vol)
+	public void Completed(bool result)
 	{
 		
 		if (_parentQuestList != null)
-			_parentQuestList.QuestCompleted (vol);
+			_parentQuestList.QuestCompleted (result);
 		else
-			GTAQuestSystem.inst.QuestCompletedInter (vol);
+			GTAQuestSystem.inst.QuestCompletedInter (result);
 
-		if (vol) {
+		if (result) {
             // Example: gold 50 with DoubleBonus set pays 100.
             int bonusDubler = 1;
 			if (DoubleBonus) {
