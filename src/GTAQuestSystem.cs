@@ -95,9 +95,9 @@ public class GTAQuestSystem : MonoBehaviour
     }
 
 	public static int GetCountEnemies(){
-		KillEnemiesJob gtaQuest = inst.CurrentQuest.GetComponentInChildren<KillEnemiesJob> ();
-		if (gtaQuest)
-			return gtaQuest.CountEnemes;
+		KillEnemiesJob killEnemiesJob = inst.CurrentQuest.GetComponentInChildren<KillEnemiesJob> ();
+		if (killEnemiesJob)
+			return killEnemiesJob.CountEnemes;
 		else
 			return 0;
 	}
@@ -225,14 +225,12 @@ public class GTAQuestSystem : MonoBehaviour
 		
         questTimeStamp = Time.time;
 
-		int curQuestList = 0;
         // Pending completions are added so an autostart chain moves ahead before anything is
         // saved.
         int index = _indexComplitedQuest + PlayerPrefs.GetInt("CurQuest");
         if (index > quests.Length - 1 && randomQuests != null)
         {
-			curQuestList = UnityEngine.Random.Range(0, randomQuests.Length);
-			InitPublicParamOfQuest (randomQuests [curQuestList]);
+			InitPublicParamOfQuest (randomQuests [UnityEngine.Random.Range(0, randomQuests.Length)]);
 			return;
 
         }
